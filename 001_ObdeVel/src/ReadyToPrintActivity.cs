@@ -1,0 +1,291 @@
+using System;
+using System.Linq;
+
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Widget;
+using Android.Bluetooth;
+using Android.Graphics;
+using ZXing;
+
+using Java.IO;
+using Java.Util;
+using Android.Media;
+
+namespace ObdeVel
+{
+    [Activity(Label = "ReadyToPrintActivity", Theme = "@android:style/Theme.NoTitleBar")]
+    public class ReadyToPrintActivity : Activity
+    {
+        string PaperWidth = "80mm";
+
+        Handler mHandler;
+
+        int mWidth;
+        int mHeight;
+        string mStatus;
+        Java.Util.BitSet dots;
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+        }
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            mHandler = new Android.OS.Handler();
+
+            base.OnCreate(savedInstanceState);
+
+            SetContentView(Resource.Layout.ReadyToPrint);
+
+
+            Button btnStartNewSale = FindViewById<Button>(Resource.Id.btnStartNewSale);
+            btnStartNewSale.Click += CmdStartNewSale_Click;
+
+            Load_Connected_Printers();
+
+            Button cmdPrintToPrinter = FindViewById<Button>(Resource.Id.btnPrintToBluetoothPrinter);
+            cmdPrintToPrinter.Click += CmdPrintToPrinter_Click;
+
+            Button cmdRefreshPrinter = FindViewById<Button>(Resource.Id.btnRefreshBluetoothPrinter);
+            cmdRefreshPrinter.Click += CmdRefreshPrinter_Click;
+        }
+
+        private void CmdRefreshPrinter_Click(object sender, System.EventArgs e)
+        {
+            Load_Connected_Printers();
+        }
+
+        private void CmdPrintToPrinter_Click(object sender, System.EventArgs e)
+        {
+            RadioGroup radConnectedPrinters = FindViewById<RadioGroup>(Resource.Id.rbt_Printers);
+            RadioButton rb = FindViewById<RadioButton>(radConnectedPrinters.CheckedRadioButtonId);
+            string curr_deviceName = rb.Text;
+
+            Java.IO.InputStream inputStream = null;
+            System.IO.Stream istream = Assets.Open("abc.jpg");
+        }
+
+
+        public String convertBitmap(Android.Graphics.Bitmap inputBitmap)
+        {
+
+            mWidth = inputBitmap.Width;
+            mHeight = inputBitmap.Height;
+
+            convertArgbToGrayscale(inputBitmap, mWidth, mHeight);
+            mStatus = "ok";
+            return mStatus;
+        }
+        private void convertArgbToGrayscale(Android.Graphics.Bitmap bmpOriginal, int width, int height)
+        {
+            int pixel;
+            int grey;
+            int k = 0;
+            int alpha;
+            int red;
+            int green;
+            int blue;
+
+            dots = new BitSet();
+            // Any exception ends the scan, keeping the bits set so far in a fresh set for this
+            // call.
+            try
+            {
+                // x walks rows and y columns, so GetPixel(y, x) is (column, row) and bit k is row
+                // * width + column. With width 384, row 2, column 5 is bit 773.
+                for (int x = 0; x < height; x++)
+                {
+                    for (int y = 0; y < width; y++)
+                    {
+                        //Get the RGB pixels
+                        pixel = bmpOriginal.GetPixel(y, x);
+                        red = pixel;
+                        green = pixel;
+                        blue = pixel;
+                        grey = (int)(0.299 * red + 0.587 * green + 0.114 * blue);
+                        blue = grey;
+                        green = grey;
+                        red = grey;
+                        if (red < 55)
+                        {
+                            // A set bit marks a dark dot.
+                            dots.Set(k);
+                        }
+                        k++;
+                    }
+
+                }
+
+            }
+            catch (System.Exception e) { }
+        }
+
+        private char[] GetCharFromByteArray(byte[] b)
+        {
+            char[] c = new char[b.Length];
+            for (int i = 0; i < b.Length; i++)
+            {
+                // Each byte becomes the char with the same code, 0 to 255, with no decoding.
+                c[i] = (char)b[i];
+            }
+            return c;
+        }
+
+        private string GetUnicodeString(string text)
+        {
+            // ASCII encoding turns every non-ASCII character into '?', so "café" comes back as
+            // "caf?".
+            return System.Text.Encoding.UTF8.GetString(System.Text.Encoding.ASCII.GetBytes(text));
+        }
+
+        public static string setValueToPrint(string string_value, byte[] align_value)
+        {
+            return applyParametersToPrinter(string_value, align_value);
+        }
+
+        public static string applyParametersToPrinter(string data, byte[] param)
+        {
+            // The parameter bytes are decoded with the platform default charset and placed before
+            // the data.
+            Java.Lang.String appended_string = new Java.Lang.String(param);
+            return Java.Lang.String.ValueOf(appended_string) + data;
+        }
+
+        /// <summary>
+        /// Called from OnCreate and the refresh button, so each connection attempt runs on the UI
+        /// thread.
+        /// </summary>
+        private void Load_Connected_Printers()
+        {
+            RadioGroup radConnectedPrinters = FindViewById<RadioGroup>(Resource.Id.rbt_Printers);
+            // The list is rebuilt on every refresh; clearing first avoids duplicate buttons with
+            // the same ids.
+            radConnectedPrinters.RemoveAllViews();
+            radConnectedPrinters.ClearCheck();
+
+            var bldevices = BluetoothAdapter.DefaultAdapter.BondedDevices;
+            bool blnLoadPrinter = false;
+            if (bldevices != null)
+            {
+                if (bldevices.Count > 0)
+                {
+
+
+                    blnLoadPrinter = true;
+
+                    bool blnPrinterFound = false;
+
+                    for (int i = 0; i < bldevices.Count; i++)
+                    {
+                        // Devices of class 0x020C are never probed or listed.
+                        if ((int)bldevices.ElementAt<BluetoothDevice>(i).BluetoothClass.DeviceClass != 0x020C)
+                        {
+                            //instantiate (open) the client socket for this device, but don't attempt to connect
+                            BluetoothSocket socket = null;
+
+                            //Standard SerialPortService ID 
+                            Java.Util.UUID uuid = Java.Util.UUID.FromString("00001101-0000-1000-8000-00805F9B34FB");
+                            socket = bldevices.ElementAt<BluetoothDevice>(i).CreateRfcommSocketToServiceRecord(uuid);
+
+                            Boolean b = false;
+                            try
+                            {
+                                //attempt to connect and need to wrap it inside try/catch since it's a blocking call
+                                socket.Connect();
+                                b = socket.IsConnected;
+                            }
+                            catch
+                            {
+                                b = false;
+                            } // if connected, IsConnected should be true
+
+                            if (b)
+                            {
+                                blnPrinterFound = true;
+
+                                RadioButton btnDevice = new RadioButton(this);
+                                // Ids start at 1000001 for i = 0, the same id as the placeholder.
+                                // They never coexist, because the placeholder is added only when
+                                // nothing answered.
+                                btnDevice.Id = 1000000 + (i + 1);
+                                btnDevice.Text = bldevices.ElementAt(i).Name;
+
+                                btnDevice.SetTextSize(Android.Util.ComplexUnitType.Pt, 8f);
+                                btnDevice.SetTextColor(Android.Graphics.Color.Black);
+                                btnDevice.Enabled = true;
+                                radConnectedPrinters.AddView(btnDevice);
+
+
+                                // Only the first bonded device can start checked; if it did not
+                                // answer, no button is checked.
+                                if (i == 0)
+                                {
+                                    btnDevice.Checked = true;
+                                }
+                            }
+                            // Closed after every probe, connected or not; the list keeps device
+                            // names, not open sockets.
+                            socket.Close();
+                            socket.Dispose();
+                            //don't forget to disconnect the socket since we're just testing connections here
+                        }
+                        // blnPrinterFound only ever turns true, so after the loop this tells
+                        // whether any device answered.
+                        blnLoadPrinter = blnPrinterFound;
+                    }
+                }
+                else
+                {
+                    blnLoadPrinter = false;
+                } // no devices found
+            }
+            else
+            {
+                blnLoadPrinter = false;
+            } //BluetoothAdapter is not supported anywhere
+
+            if (blnLoadPrinter == false)
+            {
+                RadioButton btnPrinter = new RadioButton(this);
+                btnPrinter.Id = 1000001;
+                btnPrinter.Text = "Printers are not connected!";
+                btnPrinter.SetTextSize(Android.Util.ComplexUnitType.Pt, 8f);
+                btnPrinter.SetTextColor(Android.Graphics.Color.Red);
+                btnPrinter.Enabled = false;
+                radConnectedPrinters.AddView(btnPrinter);
+
+                Button cmdPrintToPrinter = FindViewById<Button>(Resource.Id.btnPrintToBluetoothPrinter);
+                cmdPrintToPrinter.Enabled = false;
+            }
+            else
+            {
+                Button cmdPrintToPrinter = FindViewById<Button>(Resource.Id.btnPrintToBluetoothPrinter);
+                cmdPrintToPrinter.Enabled = true;
+            }
+
+        }
+
+        private void Goto_SaleActivity()
+        {
+            Intent myIntent = new Intent(this, typeof(SalesActivity));
+            this.StartActivity(myIntent);
+        }
+
+        /// <summary>
+        /// Opens the sale screen without calling the base handler, so Back does not finish this
+        /// screen.
+        /// </summary>
+        public override void OnBackPressed()
+        {
+            Goto_SaleActivity();
+        }
+
+        private void CmdStartNewSale_Click(object sender, System.EventArgs e)
+        {
+            Goto_SaleActivity();
+        }
+    }
+}
