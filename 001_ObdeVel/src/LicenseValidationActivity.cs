@@ -12,8 +12,6 @@ using Android.App;
 using Android.OS;
 using Android.Graphics;
 using Android.Runtime;
-using Android.Support.V4.Widget;
-using ObdeVel.Adapters;
 using System.Collections.Generic;
 using System.Linq;
 using Android.Text;

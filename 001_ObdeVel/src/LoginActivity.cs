@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using System.Net;
 using System.Text;
 using System.Json;
-using VALNOTEC_Standard_Library;
+using EBS_Standard_Library;
 using Newtonsoft.Json;
 using Android.Graphics;
 using Android.Provider;
@@ -291,7 +291,7 @@ protected override void OnCreate(Bundle savedInstanceState)
         }
         void Get_public_SalePersons_Array()
         {
-            Public_Variables.public_salepersons = new List<VALNOTEC_Standard_Library.SalePerson>();
+            Public_Variables.public_salepersons = new List<EBS_Standard_Library.SalePerson>();
             string url = "http://" + servername + ":7100/api/saleperson";
             HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(new Uri(url));
             httpRequest.ContentType = "application/json";
@@ -301,7 +301,7 @@ protected override void OnCreate(Bundle savedInstanceState)
                 using (var stream = response.GetResponseStream())
                 {
                     JsonValue jsonDoc = JsonValue.Load(stream);
-                    Public_Variables.public_salepersons = JsonConvert.DeserializeObject<List<VALNOTEC_Standard_Library.SalePerson>>(jsonDoc.ToString().Trim());
+                    Public_Variables.public_salepersons = JsonConvert.DeserializeObject<List<EBS_Standard_Library.SalePerson>>(jsonDoc.ToString().Trim());
                 }
             }
         }

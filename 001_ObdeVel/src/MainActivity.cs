@@ -5,12 +5,11 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using VALNOTEC_Standard_Library;
+using EBS_Standard_Library;
 using ERS_Model;
 using Newtonsoft.Json;
 using System.Net;
 using System.Json;
-using static Android.Provider.SyncStateContract;
 using ZXing.Mobile;
 
 namespace ObdeVel

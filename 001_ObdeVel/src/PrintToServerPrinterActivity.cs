@@ -4,9 +4,7 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Widget;
-using Android.Webkit;
 
-using Android.Print;
 
 using System.IO;
 

@@ -11,7 +11,6 @@ using ZXing;
 
 using Java.IO;
 using Java.Util;
-using Android.Media;
 
 namespace ObdeVel
 {

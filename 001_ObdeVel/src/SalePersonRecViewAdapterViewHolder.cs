@@ -3,7 +3,6 @@ using System;
 using Android.Views;
 using Android.Support.V7.Widget;
 using Android.Widget;
-using EBS_Standard_Library.DomainObject;
 
 namespace ObdeVel
 {
