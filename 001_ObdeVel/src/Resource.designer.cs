@@ -1120,6 +1120,267 @@ namespace ObdeVel {
                                         // aapt resource value: 0x7f0700f0
                                         public const int view2 = 2131165424;
                                         
+                                        // aapt resource value: 0x7f0700f1
+                                        public const int CmdCancel = 2131165425;
+                                        
+                                        // aapt resource value: 0x7f0700f2
+                                        public const int CmdLoginCancel = 2131165426;
+                                        
+                                        // aapt resource value: 0x7f0700f3
+                                        public const int CmdLoginOk = 2131165427;
+                                        
+                                        // aapt resource value: 0x7f0700f4
+                                        public const int CmdMinusAmount_in_Custom_EditItem_Layout = 2131165428;
+                                        
+                                        // aapt resource value: 0x7f0700f5
+                                        public const int CmdMinusQty_in_Custom_EditItem_Layout = 2131165429;
+                                        
+                                        // aapt resource value: 0x7f0700f6
+                                        public const int CmdOK = 2131165430;
+                                        
+                                        // aapt resource value: 0x7f0700f7
+                                        public const int CmdOk_Edit_In_Custom_EditItem_Layout = 2131165431;
+                                        
+                                        // aapt resource value: 0x7f0700f8
+                                        public const int CmdPlusAmount_in_Custom_EditItem_Layout = 2131165432;
+                                        
+                                        // aapt resource value: 0x7f0700f9
+                                        public const int CmdPlusQty_in_Custom_EditItem_Layout = 2131165433;
+                                        
+                                        // aapt resource value: 0x7f0700fa
+                                        public const int CmdRemovePromotion = 2131165434;
+                                        
+                                        // aapt resource value: 0x7f0700fb
+                                        public const int CmdSearch = 2131165435;
+                                        
+                                        // aapt resource value: 0x7f0700fc
+                                        public const int CmdSearch_in_VoucherList = 2131165436;
+                                        
+                                        // aapt resource value: 0x7f0700fd
+                                        public const int CmdSearch_in_customer = 2131165437;
+                                        
+                                        // aapt resource value: 0x7f0700fe
+                                        public const int CmdSelectDateCancel = 2131165438;
+                                        
+                                        // aapt resource value: 0x7f0700ff
+                                        public const int CmdSelectDateOk = 2131165439;
+                                        
+                                        // aapt resource value: 0x7f070100
+                                        public const int CmdServerNameSave = 2131165440;
+                                        
+                                        // aapt resource value: 0x7f070101
+                                        public const int CmdTestConnection = 2131165441;
+                                        
+                                        // aapt resource value: 0x7f070102
+                                        public const int CustomerRecView = 2131165442;
+                                        
+                                        // aapt resource value: 0x7f070103
+                                        public const int ItemGroupSpinner = 2131165443;
+                                        
+                                        // aapt resource value: 0x7f070104
+                                        public const int ItemRecycler = 2131165444;
+                                        
+                                        // aapt resource value: 0x7f070105
+                                        public const int PriceTypeSpinner = 2131165445;
+                                        
+                                        // aapt resource value: 0x7f070106
+                                        public const int Recyclerview_in_VoucherList = 2131165446;
+                                        
+                                        // aapt resource value: 0x7f070107
+                                        public const int SearchBox = 2131165447;
+                                        
+                                        // aapt resource value: 0x7f070108
+                                        public const int SearchBoxToolBar = 2131165448;
+                                        
+                                        // aapt resource value: 0x7f070109
+                                        public const int amount_in_Custom_SaleVoucherDetail_row = 2131165449;
+                                        
+                                        // aapt resource value: 0x7f07010a
+                                        public const int avp_txt_SV = 2131165450;
+                                        
+                                        // aapt resource value: 0x7f07010b
+                                        public const int btnPrintToBluetoothPrinter = 2131165451;
+                                        
+                                        // aapt resource value: 0x7f07010c
+                                        public const int btnRefreshBluetoothPrinter = 2131165452;
+                                        
+                                        // aapt resource value: 0x7f07010d
+                                        public const int btnSaveOption = 2131165453;
+                                        
+                                        // aapt resource value: 0x7f07010e
+                                        public const int btnStartNewSale = 2131165454;
+                                        
+                                        // aapt resource value: 0x7f07010f
+                                        public const int btn_CancelPrintToPrinter = 2131165455;
+                                        
+                                        // aapt resource value: 0x7f070110
+                                        public const int btn_PrintToPrinter = 2131165456;
+                                        
+                                        // aapt resource value: 0x7f070111
+                                        public const int cb_note_ok = 2131165457;
+                                        
+                                        // aapt resource value: 0x7f070112
+                                        public const int datepicker_in_Custom_DateSelect_Layout = 2131165458;
+                                        
+                                        // aapt resource value: 0x7f070113
+                                        public const int edit_qty_in_Custom_EditItem_Layout = 2131165459;
+                                        
+                                        // aapt resource value: 0x7f070114
+                                        public const int edititemname_in_Custom_EditItem_Layout = 2131165460;
+                                        
+                                        // aapt resource value: 0x7f070115
+                                        public const int edittotalamount_in_Custom_EditItem_Layout = 2131165461;
+                                        
+                                        // aapt resource value: 0x7f070116
+                                        public const int grandtotal_amount_txt_SL = 2131165462;
+                                        
+                                        // aapt resource value: 0x7f070117
+                                        public const int itemname_in_Custom_SaleVoucherDetail_row = 2131165463;
+                                        
+                                        // aapt resource value: 0x7f070118
+                                        public const int lblDiscountTypeOption = 2131165464;
+                                        
+                                        // aapt resource value: 0x7f070119
+                                        public const int lblPrintingPaper = 2131165465;
+                                        
+                                        // aapt resource value: 0x7f07011a
+                                        public const int lbl_ConnectionStatus = 2131165466;
+                                        
+                                        // aapt resource value: 0x7f07011b
+                                        public const int lbl_License_Title = 2131165467;
+                                        
+                                        // aapt resource value: 0x7f07011c
+                                        public const int lbl_NmaePrintPaperSize_Default = 2131165468;
+                                        
+                                        // aapt resource value: 0x7f07011d
+                                        public const int lbl_Title2 = 2131165469;
+                                        
+                                        // aapt resource value: 0x7f07011e
+                                        public const int licCheck_Activate_Button = 2131165470;
+                                        
+                                        // aapt resource value: 0x7f07011f
+                                        public const int licCheck_Cancel_Button = 2131165471;
+                                        
+                                        // aapt resource value: 0x7f070120
+                                        public const int licCheck_Txt_First = 2131165472;
+                                        
+                                        // aapt resource value: 0x7f070121
+                                        public const int licCheck_Txt_Fourth = 2131165473;
+                                        
+                                        // aapt resource value: 0x7f070122
+                                        public const int licCheck_Txt_Second = 2131165474;
+                                        
+                                        // aapt resource value: 0x7f070123
+                                        public const int licCheck_Txt_Third = 2131165475;
+                                        
+                                        // aapt resource value: 0x7f070124
+                                        public const int licInfo_Renew_Button = 2131165476;
+                                        
+                                        // aapt resource value: 0x7f070125
+                                        public const int licTxtDayLeft = 2131165477;
+                                        
+                                        // aapt resource value: 0x7f070126
+                                        public const int licTxtExpire = 2131165478;
+                                        
+                                        // aapt resource value: 0x7f070127
+                                        public const int licTxtStatus = 2131165479;
+                                        
+                                        // aapt resource value: 0x7f070128
+                                        public const int price_in_Custom_EditItem_Layout = 2131165480;
+                                        
+                                        // aapt resource value: 0x7f070129
+                                        public const int price_in_Custom_SaleVoucherDetail_row = 2131165481;
+                                        
+                                        // aapt resource value: 0x7f07012a
+                                        public const int qty_in_Custom_SaleVoucherDetail_row = 2131165482;
+                                        
+                                        // aapt resource value: 0x7f07012b
+                                        public const int rbt_DiscountWithSalePrice = 2131165483;
+                                        
+                                        // aapt resource value: 0x7f07012c
+                                        public const int rbt_PrintPaper_Customize = 2131165484;
+                                        
+                                        // aapt resource value: 0x7f07012d
+                                        public const int rbt_PrintPaper_Customize_Option = 2131165485;
+                                        
+                                        // aapt resource value: 0x7f07012e
+                                        public const int rbt_PrintPaper_Default = 2131165486;
+                                        
+                                        // aapt resource value: 0x7f07012f
+                                        public const int rbt_PrintPaper_Default_Option = 2131165487;
+                                        
+                                        // aapt resource value: 0x7f070130
+                                        public const int rbt_Printers = 2131165488;
+                                        
+                                        // aapt resource value: 0x7f070131
+                                        public const int rbt_TaxWithSalePrice = 2131165489;
+                                        
+                                        // aapt resource value: 0x7f070132
+                                        public const int rbt_UseCustomer = 2131165490;
+                                        
+                                        // aapt resource value: 0x7f070133
+                                        public const int rbt_UseSalePerson = 2131165491;
+                                        
+                                        // aapt resource value: 0x7f070134
+                                        public const int searchBox_in_VoucherList = 2131165492;
+                                        
+                                        // aapt resource value: 0x7f070135
+                                        public const int spnCounterID = 2131165493;
+                                        
+                                        // aapt resource value: 0x7f070136
+                                        public const int spnDefaultPrinter = 2131165494;
+                                        
+                                        // aapt resource value: 0x7f070137
+                                        public const int spn_NamePrintPaperSize = 2131165495;
+                                        
+                                        // aapt resource value: 0x7f070138
+                                        public const int summary_CS_grandtotal_dis_txt_SL = 2131165496;
+                                        
+                                        // aapt resource value: 0x7f070139
+                                        public const int summary_CS_grandtotal_recieve_amount_txt_SL = 2131165497;
+                                        
+                                        // aapt resource value: 0x7f07013a
+                                        public const int summary_grandtotal_balance_amount_txt_SL = 2131165498;
+                                        
+                                        // aapt resource value: 0x7f07013b
+                                        public const int te_note = 2131165499;
+                                        
+                                        // aapt resource value: 0x7f07013c
+                                        public const int txtSalePersonID = 2131165500;
+                                        
+                                        // aapt resource value: 0x7f07013d
+                                        public const int txtSalePersonName = 2131165501;
+                                        
+                                        // aapt resource value: 0x7f07013e
+                                        public const int txt_Password = 2131165502;
+                                        
+                                        // aapt resource value: 0x7f07013f
+                                        public const int txt_UserName = 2131165503;
+                                        
+                                        // aapt resource value: 0x7f070140
+                                        public const int txt_barcode_for_sale = 2131165504;
+                                        
+                                        // aapt resource value: 0x7f070141
+                                        public const int txt_count = 2131165505;
+                                        
+                                        // aapt resource value: 0x7f070142
+                                        public const int txt_customer_id = 2131165506;
+                                        
+                                        // aapt resource value: 0x7f070143
+                                        public const int txt_itemname_for_sale = 2131165507;
+                                        
+                                        // aapt resource value: 0x7f070144
+                                        public const int txt_search_customer = 2131165508;
+                                        
+                                        // aapt resource value: 0x7f070145
+                                        public const int txt_server_name = 2131165509;
+                                        
+                                        // aapt resource value: 0x7f070146
+                                        public const int txt_startDate_in_VoucherList = 2131165510;
+                                        
+                                        // aapt resource value: 0x7f070147
+                                        public const int txt_unit_for_sale = 2131165511;
+                                        
                                         static Id() {
                                             global::Android.Runtime.ResourceIdManager.UpdateIdValues();
                                         }
@@ -1275,6 +1536,63 @@ namespace ObdeVel {
                                                 // aapt resource value: 0x7f09002a
                                                 public const int zxingscannerfragmentlayout = 2131296298;
                                                 
+                                                    // aapt resource value: 0x7f09002b
+                                                    public const int Custom_PleaseWaitPopUp_Layout = 2131296299;
+                                                    
+                                                    // aapt resource value: 0x7f09002c
+                                                    public const int Custom_SaleVoucherDetailEditItem_Layout = 2131296300;
+                                                    
+                                                    // aapt resource value: 0x7f09002d
+                                                    public const int Custom_SaleVoucherDetail_row = 2131296301;
+                                                    
+                                                    // aapt resource value: 0x7f09002e
+                                                    public const int Custom_SaleVoucherList_Layout = 2131296302;
+                                                    
+                                                    // aapt resource value: 0x7f09002f
+                                                    public const int Custom_SelectDate_Layout = 2131296303;
+                                                    
+                                                    // aapt resource value: 0x7f090030
+                                                    public const int ItemSearchUI = 2131296304;
+                                                    
+                                                    // aapt resource value: 0x7f090031
+                                                    public const int ItemSearchUI_for_Sale = 2131296305;
+                                                    
+                                                    // aapt resource value: 0x7f090032
+                                                    public const int LicenceLayout = 2131296306;
+                                                    
+                                                    // aapt resource value: 0x7f090033
+                                                    public const int LicenceLicenceCheck = 2131296307;
+                                                    
+                                                    // aapt resource value: 0x7f090034
+                                                    public const int PrintToServerPrinter = 2131296308;
+                                                    
+                                                    // aapt resource value: 0x7f090035
+                                                    public const int customer_form = 2131296309;
+                                                    
+                                                    // aapt resource value: 0x7f090036
+                                                    public const int downloadactivity = 2131296310;
+                                                    
+                                                    // aapt resource value: 0x7f090037
+                                                    public const int itemactivity_for_sale = 2131296311;
+                                                    
+                                                    // aapt resource value: 0x7f090038
+                                                    public const int loadingview = 2131296312;
+                                                    
+                                                    // aapt resource value: 0x7f090039
+                                                    public const int login_layout = 2131296313;
+                                                    
+                                                    // aapt resource value: 0x7f09003a
+                                                    public const int main_menu = 2131296314;
+                                                    
+                                                    // aapt resource value: 0x7f09003b
+                                                    public const int progresslayout = 2131296315;
+                                                    
+                                                    // aapt resource value: 0x7f09003c
+                                                    public const int voucher_list_view = 2131296316;
+                                                    
+                                                    // aapt resource value: 0x7f09003d
+                                                    public const int voucher_note = 2131296317;
+                                                    
                                                 static Layout() {
                                                     global::Android.Runtime.ResourceIdManager.UpdateIdValues();
                                                 }
