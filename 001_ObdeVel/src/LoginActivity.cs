@@ -33,6 +33,7 @@ protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.login_layout);
+            Public_Variables.public_current_deviceID = Settings.Secure.GetString(ContentResolver, Settings.Secure.AndroidId);
             TextView lbl_ConnectionStatus;
             lbl_ConnectionStatus = FindViewById<TextView>(Resource.Id.lbl_ConnectionStatus);
             lbl_ConnectionStatus.Click += Lbl_ConnectionStatus_Click;
@@ -208,7 +209,7 @@ protected override void OnCreate(Bundle savedInstanceState)
         {
             Public_Variables.public_machineID = "A";
             string path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
-            string filename = System.IO.Path.Combine(path, "valnotecCounterID.txt");
+            string filename = System.IO.Path.Combine(path, "ebsCounterID.txt");
             try
             {
                 using (FileStream fs = File.Open(filename, FileMode.OpenOrCreate, FileAccess.Read))

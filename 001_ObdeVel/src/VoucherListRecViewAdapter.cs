@@ -124,8 +124,6 @@ namespace ObdeVel
                     }
 
                     // The voucher discount is added even when cashReceive is null.
-                    // OnBindViewHolder counts it only when cashReceive is present, so a row and
-                    // the day total can differ.
                     Total_Dis += double.Parse(cus[m].discount_amount.ToString());
 
                     for(int c = 0; cus[m].cashReceive != null && c < cus[m].cashReceive.Length; c++)
@@ -197,10 +195,10 @@ namespace ObdeVel
             var total_received = 0.0M;
             var change_given = 0.0M;
 
+            total_dis += Voucher_List[position].discount_amount;
+
             if (Voucher_List[position].cashReceive != null)
             {
-                total_dis += Voucher_List[position].discount_amount;
-
                 for (int i = 0; i < Voucher_List[position].cashReceive.Length; i++)
                 {
                     total_dis += Voucher_List[position].cashReceive[i].discount;
