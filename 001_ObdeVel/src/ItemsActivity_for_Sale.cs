@@ -392,7 +392,7 @@ namespace ObdeVel
         }
 
 
-        private ItemGroup[] Get_ItemGroups()
+        internal static ItemGroup[] Get_ItemGroups()
         {
             List<ItemGroup> Public_ItemGroup = Public_Variables.public_itemgroup;
 
@@ -415,7 +415,7 @@ namespace ObdeVel
 
         }
 
-        private PriceType[] Get_PriceTypes()
+        internal static PriceType[] Get_PriceTypes()
         {
             List<PriceType> Public_PriceType = Public_Variables.public_pricetype;
 

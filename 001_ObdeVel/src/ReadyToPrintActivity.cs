@@ -65,6 +65,36 @@ namespace ObdeVel
 
             Java.IO.InputStream inputStream = null;
             System.IO.Stream istream = Assets.Open("abc.jpg");
+
+            BluetoothDevice device = BluetoothAdapter.DefaultAdapter.BondedDevices.First(d => d.Name == curr_deviceName);
+            BluetoothSocket socket = device.CreateRfcommSocketToServiceRecord(Java.Util.UUID.FromString("00001101-0000-1000-8000-00805F9B34FB"));
+            socket.Connect();
+            // ESC a 0: left aligned.
+            byte[] receipt = System.Text.Encoding.UTF8.GetBytes(setValueToPrint(Receipt_Text(SalesActivity.Load_Voucher(Intent.GetStringExtra("VoucherID"))), new byte[] { 0x1B, 0x61, 0x00 }));
+            socket.OutputStream.Write(receipt, 0, receipt.Length);
+            socket.Close();
+        }
+
+        /// <summary>
+        /// The voucher as receipt lines: id, date, each item with qty, price and amount, then the
+        /// total, discount, received and change.
+        /// </summary>
+        private string Receipt_Text(EBS_Standard_Library.SaleVoucher voucher)
+        {
+            string price_format = "N" + Public_Variables.public_price_dec_places.ToString();
+            var cash = voucher.cashReceive ?? new EBS_Standard_Library.CashReceive[0];
+            var text = new System.Text.StringBuilder();
+            text.AppendLine("Voucher : " + voucher.voucherid);
+            text.AppendLine("Date : " + voucher.invdate.ToShortDateString());
+            foreach (var line in voucher.voucherDetail)
+            {
+                text.AppendLine(line.item_name + "  " + line.qty.ToString("N" + Public_Variables.public_qty_dec_places.ToString()) + " x " + line.price.ToString(price_format) + " = " + line.lineamount.ToString(price_format));
+            }
+            text.AppendLine("Total : " + voucher.voucherDetail.Sum(d => d.lineamount).ToString(price_format));
+            text.AppendLine("Discount : " + (voucher.discount_amount + cash.Sum(c => c.discount)).ToString(price_format));
+            text.AppendLine("Received : " + cash.Sum(c => c.receive).ToString(price_format));
+            text.AppendLine("Change : " + cash.Sum(c => c.change_given).ToString(price_format));
+            return text.ToString();
         }
 
 
