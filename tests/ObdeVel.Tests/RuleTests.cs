@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using System.Linq;
+using EBS_Standard_Library;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace ObdeVel.Tests
+{
+    /// <summary>
+    /// The rules the screens rest on: the item filters and the edit screen's arithmetic.
+    /// </summary>
+    public class RuleTests : PhoneTest
+    {
+        [Theory]
+        [InlineData(-1, "", "I001 I002 I003 I004")]
+        [InlineData(-1, "Soft", "I001")]
+        [InlineData(1, "", "I001 I002")]
+        [InlineData(1, "885000", "I001 I002")]
+        public void Item_filter_keeps_listed_items_of_the_group_that_match_the_search(int groupid, string search, string expected)
+        {
+            Public_Variables.public_items = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")))["item"].ToObject<System.Collections.Generic.List<Item>>();
+
+            var adapter = new ItemsRecViewAdapter(groupid, 1, search, false);
+
+            Assert.Equal(expected, string.Join(" ", adapter.filtered_items.Select(i => i.itemid)));
+        }
+
+        [Theory]
+        [InlineData("p", "2,268.00", "3,402.00", "1134", "1")]
+        [InlineData("a", "2,499.00", "3,748.50", "2499", "2")]
+        public void Edit_screen_works_amount_from_quantity_and_back_with_discount_and_tax(string discount_type, string amount, string amount_of_three, string typed_amount, string qty)
+        {
+            Login();
+            Public_Variables.DiscoutTypeOption_DISTY = discount_type;
+            Vouchers("2026-01-15");
+            Run("row Recyclerview_in_VoucherList 1", "row recycler_view_for_VD 0");
+            Assert.Equal(amount, Text("edittotalamount_in_Custom_EditItem_Layout"));
+
+            Run("type edit_qty_in_Custom_EditItem_Layout 3");
+            Assert.Equal(amount_of_three, Text("edittotalamount_in_Custom_EditItem_Layout"));
+            Run("type edittotalamount_in_Custom_EditItem_Layout " + typed_amount);
+            Assert.Equal(qty, Text("edit_qty_in_Custom_EditItem_Layout"));
+        }
+    }
+}
