@@ -56,7 +56,8 @@ internal sealed class Host
         ui.Start();
     }
 
-    internal void Stop() => queue.CompleteAdding();
+    /// <summary>Ends this host: what is still queued is skipped.</summary>
+    internal void Stop() { Killed = true; queue.CompleteAdding(); }
 
     internal void Post(Action action)
     {
@@ -100,7 +101,7 @@ internal sealed class Host
 /// <summary>The app's resources: Resource.Id and Resource.Layout by name, layouts and strings.</summary>
 internal static class Res
 {
-    internal static readonly Dictionary<string, int> Ids = new(), Layouts = new();
+    internal static readonly Dictionary<string, int> Ids = new();
     internal static readonly Dictionary<int, string> IdNames = new(), LayoutNames = new();
     static readonly Dictionary<string, string> strings = new();
     static Assembly loaded;
@@ -120,11 +121,11 @@ internal static class Res
             {
                 foreach (var n in t.GetNestedTypes())
                 {
-                    var (map, names) = n.Name == "Id" ? (Ids, IdNames) : n.Name == "Layout" ? (Layouts, LayoutNames) : (null, null);
-                    foreach (var f in map == null ? [] : n.GetFields().Where(f => f.IsLiteral && f.FieldType == typeof(int)))
+                    foreach (var f in n.GetFields().Where(f => f.IsLiteral && f.FieldType == typeof(int)))
                     {
-                        map[f.Name] = (int)f.GetRawConstantValue();
-                        names.TryAdd(map[f.Name], f.Name);
+                        int value = (int)f.GetRawConstantValue();
+                        if (n.Name == "Id") { Ids[f.Name] = value; IdNames.TryAdd(value, f.Name); }
+                        else if (n.Name == "Layout") LayoutNames.TryAdd(value, f.Name);
                     }
                     Walk(n);
                 }

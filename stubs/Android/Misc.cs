@@ -2,6 +2,7 @@
 // Provider, Bluetooth, Runtime, Android.Resource, Java.*) and ZXing.Mobile.Resource, which the
 // app's Resource.designer.cs fills.
 using System.Text;
+using System.Text.RegularExpressions;
 using Android.Content;
 
 namespace Android
@@ -102,7 +103,10 @@ namespace Android.Bluetooth
         public void Dispose() => Close();
     }
 
-    /// <summary>Prints each whole line written as ">> PRINTERNAME: text" on flush, and the rest on close.</summary>
+    /// <summary>
+    /// Prints each whole line written as ">> PRINTERNAME: text" on flush, and the rest on close;
+    /// printer commands (ESC or GS with two bytes, ESC @) and other control bytes are left out.
+    /// </summary>
     sealed class Printout(Host host, string name) : MemoryStream
     {
         int done;
@@ -117,7 +121,7 @@ namespace Android.Bluetooth
             var text = Encoding.UTF8.GetString(bytes, done, end - done);
             done = end;
             foreach (var line in text.TrimEnd('\n').Split('\n'))
-                host.Say(host.Printed, $">> {name}: " + string.Concat(line.Where(c => c >= ' ' || c == '\t')));
+                host.Say(host.Printed, $">> {name}: " + string.Concat(Regex.Replace(line, "\u001b@|[\u001b\u001d][\\s\\S]{2}", "").Where(c => c >= ' ' || c == '\t')));
         }
     }
 }
