@@ -52,7 +52,7 @@ public class Activity : Context
     public virtual void OnBackPressed() => Finish();
     public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
 
-    public void SetContentView(int layoutResID) => Content = LayoutInflater.From(this).Inflate(layoutResID, null, false);
+    public void SetContentView(int layoutResID) => Content = Res.Inflate(this, layoutResID);
     public T FindViewById<T>(int id) where T : View => (T)Content?.Find(id);
     public void StartActivityForResult(Intent intent, int requestCode) => host.Post(() => host.Launch(intent, this, requestCode));
     public void SetResult(Result resultCode, Intent data = null) { ResultCode = resultCode; ResultData = data; }
@@ -67,6 +67,7 @@ public class Dialog
     internal bool Cancelable = true, Showing;
     internal View View;
     internal string Title, Message;
+    /// <summary>The buttons in the order they were set.</summary>
     internal readonly List<(string Text, EventHandler<DialogClickEventArgs> Click)> Buttons = new();
     /// <summary>A wait dialog: not cancelable, showing a layout.</summary>
     internal bool Waits => !Cancelable && View != null;
@@ -104,8 +105,8 @@ public class AlertDialog : Dialog
         public Builder SetTitle(string title) { d.Title = title; return this; }
         public Builder SetMessage(string message) { d.Message = message; return this; }
         public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { d.Buttons.Add((text, handler)); return this; }
-        public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { d.Buttons.Add((text, handler)); return this; }
-        public Builder SetView(int layoutResId) { d.View = LayoutInflater.From(d.Owner ?? d.host.Top).Inflate(layoutResId, null, false); return this; }
+        public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => SetPositiveButton(text, handler);
+        public Builder SetView(int layoutResId) { d.View = Res.Inflate(d.Owner, layoutResId); return this; }
         public Builder SetCancelable(bool cancelable) { d.Cancelable = cancelable; return this; }
         public AlertDialog Create() => d;
         public AlertDialog Show() { d.Show(); return d; }
