@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using ERS_Mobile.Model;
 using ERS_Mobile.Shared;
 using Xunit;
 
@@ -36,7 +35,7 @@ namespace ObdeVel.Tests
         public void ValidateLicenseRefusesExpiredDevice()
         {
             // Installed licenseDays ago: no day is left.
-            var expired = new Device { deviceId = "test", installedDate = DateTime.Now.AddDays(-365), licenseDays = 365 };
+            var expired = new ERS_Mobile.Model.Device { deviceId = "test", installedDate = DateTime.Now.AddDays(-365), licenseDays = 365 };
             Assert.False(new LicenseValidationClass().ValidateLicense(expired));
             Assert.True(NoLicenceFile());
         }
