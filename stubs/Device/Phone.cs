@@ -22,6 +22,8 @@ public class Phone
     /// <summary>A fresh phone: a new host with an empty stack, no dialogs, toasts or printers.</summary>
     public Phone()
     {
+        // The app keeps its files in the documents folder, which on this phone is $HOME.
+        Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Environment.GetEnvironmentVariable("HOME"));
         Host.Current.Stop();
         host = Host.Current = new Host();
     }

@@ -49,7 +49,9 @@ namespace EbsServer
             if (disposed) return;
             disposed = true;
             listener.Close();
-            thread.Join();
+            // On Linux, Close does not always release a thread blocked in GetContext; the serving
+            // thread is a background one, so it is not waited for longer.
+            thread.Join(2000);
         }
 
         // One request at a time, so the data needs no locking.
