@@ -76,8 +76,6 @@ public class Dialog
 
     public event EventHandler DismissEvent;
 
-    public T FindViewById<T>(int id) where T : View => (T)View?.Find(id);
-
     public void Show() => host.Run(() =>
     {
         Owner ??= host.Top;

@@ -18,11 +18,7 @@ namespace Android.OS
 {
     public class Bundle { }
 
-    public class Handler
-    {
-        readonly Host host = Host.Current;
-        public bool Post(Action action) { host.Post(action); return true; }
-    }
+    public class Handler { }
 
     public static class Process
     {

@@ -5,7 +5,7 @@ using Android.Graphics;
 
 namespace Android.Views
 {
-    public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
+    public enum ViewStates { Visible = 0, Gone = 8 }
 
     public enum SoftInput { StateAlwaysHidden = 3 }
 

@@ -27,7 +27,7 @@ namespace Android.Widget
         public void SetTextSize(ComplexUnitType unit, float size) { }
         public void SetAllCaps(bool allCaps) { }
 
-        public class EditorActionEventArgs : EventArgs { public bool Handled { get; set; } }
+        public class EditorActionEventArgs : EventArgs { }
     }
 
     public class EditText : TextView
@@ -87,9 +87,8 @@ namespace Android.Widget
     {
         public AdapterView(Context context) : base(context) { }
 
-        public class ItemSelectedEventArgs(int position, long id) : EventArgs
+        public class ItemSelectedEventArgs(long id) : EventArgs
         {
-            public int Position { get; } = position;
             public long Id { get; } = id;
         }
     }
@@ -114,7 +113,7 @@ namespace Android.Widget
         {
             if (adapter == null || position == this.position || position < 0 || position >= adapter.Items.Count) return;
             this.position = position;
-            ItemSelected?.Invoke(this, new ItemSelectedEventArgs(position, position));
+            ItemSelected?.Invoke(this, new ItemSelectedEventArgs(position));
         }
     }
 
@@ -129,7 +128,7 @@ namespace Android.Widget
         public ArrayAdapter(Context context, int textViewResourceId, IList<T> objects) : base(context, textViewResourceId, objects.ToList()) { }
     }
 
-    public enum ToastLength { Short = 0, Long = 1 }
+    public enum ToastLength { Long = 1 }
 
     public class Toast
     {
