@@ -1,5 +1,5 @@
 // The stand-in phone: starts the app's MainLauncher activity on the Android stand-in, runs typed
-// commands (shared/DESIGN.md) on its UI thread, waits until the app is idle and gives the screen.
+// commands (README.md) on its UI thread, waits until the app is idle and gives the screen.
 using System.Diagnostics;
 using System.Globalization;
 using System.Reflection;
@@ -40,7 +40,8 @@ public class Phone
 
     public string Run(string command)
     {
-        string rest = command.Trim(), verb = Word(ref rest), name = Word(ref rest);
+        string rest = command.TrimStart(), verb = Word(ref rest), name = Word(ref rest);
+        if (verb != "type") rest = rest.Trim();   // TEXT goes to the app as typed, spaces at its ends included
         if (verb == "quit") quit = true;
         else if (verb != "screen" && !Ended) host.Post(() => Do(verb, name, rest));
         return Settle();

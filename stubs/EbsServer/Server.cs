@@ -1,5 +1,5 @@
 // Replaces the app's server (which is not to be had): answers the app's requests on
-// http://127.0.0.1:7100/ from the data file, as shared/DESIGN.md's table says.
+// http://127.0.0.1:7100/ from the data file (README.md, "Stand-ins and replacements").
 using System;
 using System.IO;
 using System.Linq;
