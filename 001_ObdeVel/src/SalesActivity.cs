@@ -172,8 +172,10 @@ namespace ObdeVel
             else if (requestCode == EditItem_Request)
             {
                 var line = lines[int.Parse(data.GetStringExtra("clicked_index"))];
-                line.qty = decimal.Parse(data.GetStringExtra("sale_qty"));
-                line.lineamount = decimal.Parse(data.GetStringExtra("sale_total_amount"));
+                // The edit screen takes an empty box as 0.
+                string qty = data.GetStringExtra("sale_qty"), amount = data.GetStringExtra("sale_total_amount");
+                line.qty = qty == "" ? 0 : decimal.Parse(qty);
+                line.lineamount = amount == "" ? 0 : decimal.Parse(amount);
             }
             Show_Voucher();
         }

@@ -5,6 +5,7 @@ using System.Net.Http;
 using Device;
 using EbsServer;
 using Newtonsoft.Json;
+using Xunit;
 
 namespace ObdeVel.Tests
 {
@@ -35,15 +36,24 @@ namespace ObdeVel.Tests
         protected string Start()
         {
             phone = new Phone();
-            return screen = phone.Start();
+            return screen = Checked(phone.Start());
         }
 
         protected string Run(params string[] commands)
         {
             foreach (var command in commands)
             {
-                screen = phone.Run(command);
+                screen = Checked(phone.Run(command));
             }
+            return screen;
+        }
+
+        /// <summary>
+        /// A "**" line is an exception the app threw or a command the phone refused: the test fails.
+        /// </summary>
+        static string Checked(string screen)
+        {
+            Assert.DoesNotContain("\n** ", screen);
             return screen;
         }
 

@@ -56,6 +56,18 @@ namespace ObdeVel.Tests
         }
 
         [Fact]
+        public void Quantity_cleared_on_the_edit_screen_is_taken_as_0()
+        {
+            Login();
+            Run("tap MainLayout_Sale", "row recycler_view_for_sale 0", "row recycler_view_for_sale 2", "row recycler_view_for_VD 0",
+                "type edit_qty_in_Custom_EditItem_Layout", "tap CmdOk_Edit_In_Custom_EditItem_Layout");
+
+            Assert.Contains("Cola 330ml | x 0 | Price : 600.00 | 0.00", Rows("recycler_view_for_VD")[0]);
+            Assert.Equal("1", Text("txtTotalQty_in_sale"));
+            Assert.Equal("1,200.00", Text("txtTotalAmount_in_sale"));
+        }
+
+        [Fact]
         public void Customer_is_chosen_by_search()
         {
             Login();
@@ -85,7 +97,7 @@ namespace ObdeVel.Tests
         public void Note_is_written_and_saved()
         {
             Login();
-            Run("tap MainLayout_Sale", "tap Note_Layout_in_Sale", "type te_note call first ", "tap cb_note_ok");
+            Run("tap MainLayout_Sale", "tap Note_Layout_in_Sale", "type te_note  call first ", "tap cb_note_ok");
             Assert.Equal("call first", Text("txtNote_in_sale"));
 
             Run("row recycler_view_for_sale 0", "tap SaveLayout");
