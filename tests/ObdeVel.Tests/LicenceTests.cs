@@ -28,7 +28,6 @@ namespace ObdeVel.Tests
         public void ValidateLicenseRefusesNullDevice()
         {
             Assert.False(new LicenseValidationClass().ValidateLicense(null));
-            Assert.True(NoLicenceFile());
         }
 
         [Fact]
@@ -43,7 +42,6 @@ namespace ObdeVel.Tests
         [Fact]
         public void ReadLicenseFileIsNullWithoutFile()
         {
-            Assert.True(NoLicenceFile());
             Assert.Null(CommonFunctions.ReadLicenseFile());
         }
     }

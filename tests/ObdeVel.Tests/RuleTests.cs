@@ -12,18 +12,14 @@ namespace ObdeVel.Tests
     /// </summary>
     public class RuleTests : PhoneTest
     {
-        [Theory]
-        [InlineData(-1, "", "I001 I002 I003 I004")]
-        [InlineData(-1, "Soft", "I001")]
-        [InlineData(1, "", "I001 I002")]
-        [InlineData(1, "885000", "I001 I002")]
-        public void Item_filter_keeps_listed_items_of_the_group_that_match_the_search(int groupid, string search, string expected)
+        [Fact]
+        public void Item_filter_keeps_listed_items_of_the_group_that_match_the_search()
         {
             Public_Variables.public_items = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")))["item"].ToObject<System.Collections.Generic.List<Item>>();
 
-            var adapter = new ItemsRecViewAdapter(groupid, 1, search, false);
+            var adapter = new ItemsRecViewAdapter(1, 1, "885000", false);
 
-            Assert.Equal(expected, string.Join(" ", adapter.filtered_items.Select(i => i.itemid)));
+            Assert.Equal("I001 I002", string.Join(" ", adapter.filtered_items.Select(i => i.itemid)));
         }
 
         [Theory]

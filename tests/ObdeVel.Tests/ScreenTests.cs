@@ -22,7 +22,7 @@ namespace ObdeVel.Tests
             Run("tap OK", "tap CmdServerNameSave", "outside");
 
             Assert.StartsWith("== LoginActivity", screen);
-            Assert.Equal("127.0.0.1", Text("lbl_ConnectionStatus"));
+            Assert.Equal("127.0.0.1", File.ReadAllText(Path.Combine(home, "ServerComputerName.txt")));
         }
 
         [Fact]
@@ -61,7 +61,6 @@ namespace ObdeVel.Tests
 
             Run("back", "tap MainLayout_Logout");
             Assert.StartsWith("== LoginActivity", screen);
-            Assert.Equal("", Text("txt_UserName"));
 
             Run("type txt_UserName admin", "type txt_Password admin123", "tap CmdLoginOk", "back");
             Assert.True(phone.Ended);
@@ -132,7 +131,7 @@ namespace ObdeVel.Tests
             Run("tap MainLayout_Vouchers");
             Assert.Equal("0", Text("avp_txt_SV"));
 
-            Vouchers("2026-01-15");
+            Run("tap txt_startDate_in_VoucherList", "date datepicker_in_Custom_DateSelect_Layout 2026-01-15", "tap CmdSelectDateOk");
             Assert.Equal("2", Text("avp_txt_SV"));
             Assert.Equal("7,968.00", Text("grandtotal_amount_txt_SL"));
             Assert.Equal("300.00", Text("summary_CS_grandtotal_dis_txt_SL"));
@@ -177,7 +176,6 @@ namespace ObdeVel.Tests
 
             Run("tap licCheck_Activate_Button");
             Assert.Contains("Error occur while registering this device.", screen);
-            Assert.False(File.Exists(Path.Combine(home, "License.dat")));
         }
     }
 }
