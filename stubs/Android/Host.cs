@@ -157,7 +157,6 @@ internal static class Res
         if (v is TextView t && At("text") is { } text) t.Text = Text(text);
         if (v is CompoundButton c) c.Checked = At("checked") == "true";
         v.Enabled = At("enabled") != "false";
-        v.Visibility = At("visibility") == "gone" ? ViewStates.Gone : ViewStates.Visible;
         if (v is ViewGroup g) foreach (var child in e.Elements()) g.AddView(Build(child, context));
         return v;
     }
