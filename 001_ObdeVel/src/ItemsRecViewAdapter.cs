@@ -187,8 +187,7 @@ namespace ObdeVel
                 myHolder.txt_subgroup.Text = Item_List[position].itemSubGroup.subgroupname;
             }
 
-            // The price text is set only when a matching price is found, so a recycled row can
-            // still show the price of an earlier item.
+            myHolder.txt_price.Text = "";
             if (selected_priceid != -1)
             {
                 for (int i = 0; i < Item_List[position].itemPrices.Length; i++)

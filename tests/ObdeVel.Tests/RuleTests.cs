@@ -8,7 +8,7 @@ using Xunit;
 namespace ObdeVel.Tests
 {
     /// <summary>
-    /// The rules the screens rest on: the item filters and the edit screen's arithmetic.
+    /// The rules the screens rest on: the item filters and rows, and the edit screen's arithmetic.
     /// </summary>
     public class RuleTests : PhoneTest
     {
@@ -20,6 +20,24 @@ namespace ObdeVel.Tests
             var adapter = new ItemsRecViewAdapter(1, 1, "885000", false);
 
             Assert.Equal("I001 I002", string.Join(" ", adapter.filtered_items.Select(i => i.itemid)));
+        }
+
+        [Fact]
+        public void Item_row_bound_again_shows_no_price_when_its_item_has_none_at_the_chosen_level()
+        {
+            Public_Variables.public_items = new System.Collections.Generic.List<Item>
+            {
+                new Item { item_name = "Cola", product_barcode = "1", itemPrices = new[] { new ItemPrice { priceid = 1, price = 600 } } },
+                new Item { item_name = "Gift", product_barcode = "2", itemPrices = new ItemPrice[0] },
+            };
+            var adapter = new ItemsRecViewAdapter(-1, 1, "", false);
+            var row = (ItemsRecViewAdapterViewHolder)adapter.OnCreateViewHolder(new Android.Support.V7.Widget.RecyclerView(Android.App.Application.Context), 0);
+
+            adapter.OnBindViewHolder(row, 0);
+            Assert.NotEqual("", row.txt_price.Text);
+            adapter.OnBindViewHolder(row, 1);
+
+            Assert.Equal("", row.txt_price.Text);
         }
 
         [Theory]
