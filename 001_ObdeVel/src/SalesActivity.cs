@@ -172,10 +172,10 @@ namespace ObdeVel
             else if (requestCode == EditItem_Request)
             {
                 var line = lines[int.Parse(data.GetStringExtra("clicked_index"))];
-                // The edit screen takes an empty box as 0.
-                string qty = data.GetStringExtra("sale_qty"), amount = data.GetStringExtra("sale_total_amount");
-                line.qty = qty == "" ? 0 : decimal.Parse(qty);
-                line.lineamount = amount == "" ? 0 : decimal.Parse(amount);
+                // The edit screen takes a box that does not read as a number, such as an empty one, as 0.
+                decimal qty, amount;
+                line.qty = decimal.TryParse(data.GetStringExtra("sale_qty"), out qty) ? qty : 0;
+                line.lineamount = decimal.TryParse(data.GetStringExtra("sale_total_amount"), out amount) ? amount : 0;
             }
             Show_Voucher();
         }

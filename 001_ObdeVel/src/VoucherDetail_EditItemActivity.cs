@@ -127,12 +127,11 @@ namespace ObdeVel
         private void CmdMinusAmount_in_QtyEdit_Click(object sender, EventArgs e)
         {
             EditText txt_edittotalamount = FindViewById<EditText>(Resource.Id.edittotalamount_in_Custom_EditItem_Layout);
-            if (txt_edittotalamount.Text.Trim() == "")
+            if (!decimal.TryParse(txt_edittotalamount.Text.Trim(), out decimal temp_amount))
             {
                 txt_edittotalamount.Text = "0";
                 return;
             }
-            var temp_amount = decimal.Parse(txt_edittotalamount.Text.Trim());
             // Rounding through the "N" format drops extra digits, e.g. 12.345 with two places
             // becomes 12.35 before the step.
             decimal totalAmount = decimal.Parse(temp_amount.ToString("N" + Public_Variables.public_price_dec_places.ToString()));
@@ -147,12 +146,11 @@ namespace ObdeVel
         private void CmdPlusAmount_in_QtyEdit_Click(object sender, EventArgs e)
         {
             EditText txt_edittotalamount = FindViewById<EditText>(Resource.Id.edittotalamount_in_Custom_EditItem_Layout);
-            if (txt_edittotalamount.Text.Trim() == "")
+            if (!decimal.TryParse(txt_edittotalamount.Text.Trim(), out decimal temp_amount))
             {
                 txt_edittotalamount.Text = "1";
                 return;
             }
-            var temp_amount = decimal.Parse(txt_edittotalamount.Text.Trim());
             decimal totalAmount = decimal.Parse(temp_amount.ToString("N" + Public_Variables.public_price_dec_places.ToString()));
             txt_edittotalamount.Text = (totalAmount + 1).ToString();
             txt_edittotalamount.SetSelection(txt_edittotalamount.Text.Length);
@@ -167,9 +165,10 @@ namespace ObdeVel
             if (need_amount_calculate)
             {
                 decimal qty_value = 0;
-                if (e.Text.ToString().Trim() != "")
+                // A total that does not read as a number yet, such as "" or a lone ".", counts as 0.
+                decimal amt_value;
+                if (decimal.TryParse(e.Text.ToString(), out amt_value))
                 {
-                    decimal amt_value = decimal.Parse(e.Text.ToString());
 
                     decimal discountAmount = price_value;
                     if (Public_Variables.DiscountWithSalePrice_SPDIS)
@@ -225,11 +224,13 @@ namespace ObdeVel
             if (need_qty_calculate)
             {
                 decimal amount_value = 0;
-                if (e.Text.ToString().Trim() != "")
+                // A quantity that does not read as a number yet, such as "" or a lone ".", counts as 0.
+                decimal qty_value;
+                if (decimal.TryParse(e.Text.ToString(), out qty_value))
                 {
                     // Same order as OnCreate: price times quantity, then discount, then tax on the
                     // discounted amount.
-                    amount_value = decimal.Parse(e.Text.ToString()) * price_value;
+                    amount_value = qty_value * price_value;
 
                     if (Public_Variables.DiscountWithSalePrice_SPDIS)
                     {
@@ -241,7 +242,7 @@ namespace ObdeVel
                         }
                         else
                         {
-                            discountAmount = discount_value * decimal.Parse(e.Text.ToString());
+                            discountAmount = discount_value * qty_value;
                         }
 
                         amount_value = amount_value - discountAmount; 
@@ -284,12 +285,11 @@ namespace ObdeVel
         private void CmdMinus_Click(object sender, EventArgs e)
         {
             EditText txt_editqty = FindViewById<EditText>(Resource.Id.edit_qty_in_Custom_EditItem_Layout);
-            if (txt_editqty.Text.Trim() == "")
+            if (!decimal.TryParse(txt_editqty.Text.Trim(), out decimal temp_qty))
             {
                 txt_editqty.Text = "0";
                 return;
             }
-            var temp_qty = decimal.Parse(txt_editqty.Text.Trim());
             decimal qty = decimal.Parse(temp_qty.ToString("N" + Public_Variables.public_qty_dec_places.ToString()));
             // Quantity never steps below zero.
             if (qty - 1 >= 0)
@@ -302,12 +302,11 @@ namespace ObdeVel
         private void CmdPlus_Click(object sender, EventArgs e)
         {
             EditText txt_editqty = FindViewById<EditText>(Resource.Id.edit_qty_in_Custom_EditItem_Layout);
-            if (txt_editqty.Text.Trim() == "")
+            if (!decimal.TryParse(txt_editqty.Text.Trim(), out decimal temp_qty))
             {
                 txt_editqty.Text = "1";
                 return;
             }
-            var temp_qty = decimal.Parse(txt_editqty.Text.Trim());
             decimal qty = decimal.Parse(temp_qty.ToString("N" + Public_Variables.public_qty_dec_places.ToString()));
             txt_editqty.Text = (qty + 1).ToString();
             txt_editqty.SetSelection(txt_editqty.Text.Length);

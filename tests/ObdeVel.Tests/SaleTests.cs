@@ -56,11 +56,15 @@ namespace ObdeVel.Tests
         }
 
         [Fact]
-        public void Quantity_cleared_on_the_edit_screen_is_taken_as_0()
+        public void Quantity_cleared_or_a_lone_point_on_the_edit_screen_is_taken_as_0()
         {
             Login();
             Run("tap MainLayout_Sale", "row recycler_view_for_sale 0", "row recycler_view_for_sale 2", "row recycler_view_for_VD 0",
-                "type edit_qty_in_Custom_EditItem_Layout", "tap CmdOk_Edit_In_Custom_EditItem_Layout");
+                "type edit_qty_in_Custom_EditItem_Layout", "type edit_qty_in_Custom_EditItem_Layout .");
+            Assert.Equal("0.00", Text("edittotalamount_in_Custom_EditItem_Layout"));
+            Run("tap CmdPlusQty_in_Custom_EditItem_Layout");
+            Assert.Equal("1", Text("edit_qty_in_Custom_EditItem_Layout"));
+            Run("type edittotalamount_in_Custom_EditItem_Layout .", "tap CmdOk_Edit_In_Custom_EditItem_Layout");
 
             Assert.Contains("Cola 330ml | x 0 | Price : 600.00 | 0.00", Rows("recycler_view_for_VD")[0]);
             Assert.Equal("1", Text("txtTotalQty_in_sale"));
