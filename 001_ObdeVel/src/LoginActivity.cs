@@ -161,17 +161,26 @@ protected override void OnCreate(Bundle savedInstanceState)
                     valid_user = validuser;
                     if (validuser == true)
                     {
-                        Public_Variables.public_server_name = servername.Trim();
-                        Public_Variables.public_currentLoginID = txt_UserID.Text;
-                        Download_Option();
-                        Get_public_machineID();
-                        Get_public_ItemGroup_Array();
-                        Get_public_PriceType_Array();
-                        Get_public_Items_Array();
-                        Get_public_Customers_Array();
-                        Get_public_SalePersons_Array();
-                        Intent Main_Activity_Intent = new Intent(this, typeof(MainActivity));
-                        StartActivity(Main_Activity_Intent);
+                        // A download that fails fails the login, as an exception on this thread
+                        // would end the app.
+                        try
+                        {
+                            Public_Variables.public_server_name = servername.Trim();
+                            Public_Variables.public_currentLoginID = txt_UserID.Text;
+                            Download_Option();
+                            Get_public_machineID();
+                            Get_public_ItemGroup_Array();
+                            Get_public_PriceType_Array();
+                            Get_public_Items_Array();
+                            Get_public_Customers_Array();
+                            Get_public_SalePersons_Array();
+                            Intent Main_Activity_Intent = new Intent(this, typeof(MainActivity));
+                            StartActivity(Main_Activity_Intent);
+                        }
+                        catch
+                        {
+                            valid_user = false;
+                        }
                     }
                     else
                     {

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Xunit;
 
@@ -38,6 +39,22 @@ namespace ObdeVel.Tests
             Assert.Equal(2, Public_Variables.public_salepersons.Count);
             Assert.Equal("A", Public_Variables.public_machineID);
             Assert.True(Public_Variables.Customer_SACUS);
+        }
+
+        [Fact]
+        public void Login_fails_when_what_it_downloads_after_the_users_cannot_be_read()
+        {
+            server.Dispose();
+            var data = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")));
+            data["programoption"].Last["value"] = "";
+            File.WriteAllText(Path.Combine(home, "data.json"), data.ToString());
+            using (EbsServer.Server.Start(Path.Combine(home, "data.json"), printer))
+            {
+                Login();
+            }
+
+            Assert.StartsWith("== LoginActivity", screen);
+            Assert.Contains("Login Fail!", screen);
         }
 
         [Fact]
