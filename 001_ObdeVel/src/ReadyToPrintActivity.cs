@@ -64,7 +64,7 @@ namespace ObdeVel
             string curr_deviceName = rb.Text;
 
             Java.IO.InputStream inputStream = null;
-            System.IO.Stream istream = Assets.Open("abc.jpg");
+            using System.IO.Stream istream = Assets.Open("abc.jpg");
 
             BluetoothDevice device = BluetoothAdapter.DefaultAdapter.BondedDevices.First(d => d.Name == curr_deviceName);
             BluetoothSocket socket = device.CreateRfcommSocketToServiceRecord(Java.Util.UUID.FromString("00001101-0000-1000-8000-00805F9B34FB"));
@@ -129,11 +129,11 @@ namespace ObdeVel
                 {
                     for (int y = 0; y < width; y++)
                     {
-                        //Get the RGB pixels
+                        //Get the RGB pixels out of the packed ARGB value
                         pixel = bmpOriginal.GetPixel(y, x);
-                        red = pixel;
-                        green = pixel;
-                        blue = pixel;
+                        red = (pixel >> 16) & 0xFF;
+                        green = (pixel >> 8) & 0xFF;
+                        blue = pixel & 0xFF;
                         grey = (int)(0.299 * red + 0.587 * green + 0.114 * blue);
                         blue = grey;
                         green = grey;
@@ -184,8 +184,8 @@ namespace ObdeVel
         }
 
         /// <summary>
-        /// Called from OnCreate and the refresh button, so each connection attempt runs on the UI
-        /// thread.
+        /// Called from OnCreate and the refresh button. The connection attempts block, so they run
+        /// off the UI thread, and the buttons are added on it; print and refresh wait till the end.
         /// </summary>
         private void Load_Connected_Printers()
         {
@@ -194,107 +194,120 @@ namespace ObdeVel
             // the same ids.
             radConnectedPrinters.RemoveAllViews();
             radConnectedPrinters.ClearCheck();
+            FindViewById<Button>(Resource.Id.btnPrintToBluetoothPrinter).Enabled = false;
+            FindViewById<Button>(Resource.Id.btnRefreshBluetoothPrinter).Enabled = false;
 
-            var bldevices = BluetoothAdapter.DefaultAdapter.BondedDevices;
-            bool blnLoadPrinter = false;
-            if (bldevices != null)
+            System.Threading.ThreadPool.QueueUserWorkItem(o =>
             {
-                if (bldevices.Count > 0)
+                // A device without Bluetooth has no adapter, and so no devices.
+                var bldevices = BluetoothAdapter.DefaultAdapter?.BondedDevices;
+                bool blnLoadPrinter = false;
+                if (bldevices != null)
                 {
-
-
-                    blnLoadPrinter = true;
-
-                    bool blnPrinterFound = false;
-
-                    for (int i = 0; i < bldevices.Count; i++)
+                    if (bldevices.Count > 0)
                     {
-                        // Devices of class 0x020C are never probed or listed.
-                        if ((int)bldevices.ElementAt<BluetoothDevice>(i).BluetoothClass.DeviceClass != 0x020C)
+
+
+                        blnLoadPrinter = true;
+
+                        bool blnPrinterFound = false;
+
+                        for (int i = 0; i < bldevices.Count; i++)
                         {
-                            //instantiate (open) the client socket for this device, but don't attempt to connect
-                            BluetoothSocket socket = null;
-
-                            //Standard SerialPortService ID 
-                            Java.Util.UUID uuid = Java.Util.UUID.FromString("00001101-0000-1000-8000-00805F9B34FB");
-                            socket = bldevices.ElementAt<BluetoothDevice>(i).CreateRfcommSocketToServiceRecord(uuid);
-
-                            Boolean b = false;
-                            try
+                            // Devices of class 0x020C are never probed or listed.
+                            if ((int)bldevices.ElementAt<BluetoothDevice>(i).BluetoothClass.DeviceClass != 0x020C)
                             {
-                                //attempt to connect and need to wrap it inside try/catch since it's a blocking call
-                                socket.Connect();
-                                b = socket.IsConnected;
-                            }
-                            catch
-                            {
-                                b = false;
-                            } // if connected, IsConnected should be true
+                                //instantiate (open) the client socket for this device, but don't attempt to connect
+                                BluetoothSocket socket = null;
 
-                            if (b)
-                            {
-                                blnPrinterFound = true;
+                                //Standard SerialPortService ID 
+                                Java.Util.UUID uuid = Java.Util.UUID.FromString("00001101-0000-1000-8000-00805F9B34FB");
+                                socket = bldevices.ElementAt<BluetoothDevice>(i).CreateRfcommSocketToServiceRecord(uuid);
 
-                                RadioButton btnDevice = new RadioButton(this);
-                                // Ids start at 1000001 for i = 0, the same id as the placeholder.
-                                // They never coexist, because the placeholder is added only when
-                                // nothing answered.
-                                btnDevice.Id = 1000000 + (i + 1);
-                                btnDevice.Text = bldevices.ElementAt(i).Name;
-
-                                btnDevice.SetTextSize(Android.Util.ComplexUnitType.Pt, 8f);
-                                btnDevice.SetTextColor(Android.Graphics.Color.Black);
-                                btnDevice.Enabled = true;
-                                radConnectedPrinters.AddView(btnDevice);
-
-
-                                // Only the first bonded device can start checked; if it did not
-                                // answer, no button is checked.
-                                if (i == 0)
+                                Boolean b = false;
+                                try
                                 {
-                                    btnDevice.Checked = true;
+                                    //attempt to connect and need to wrap it inside try/catch since it's a blocking call
+                                    socket.Connect();
+                                    b = socket.IsConnected;
                                 }
+                                catch
+                                {
+                                    b = false;
+                                } // if connected, IsConnected should be true
+
+                                if (b)
+                                {
+                                    blnPrinterFound = true;
+
+                                    int device_index = i;
+                                    RunOnUiThread(() =>
+                                    {
+                                        RadioButton btnDevice = new RadioButton(this);
+                                        // Ids start at 1000001 for i = 0, the same id as the placeholder.
+                                        // They never coexist, because the placeholder is added only when
+                                        // nothing answered.
+                                        btnDevice.Id = 1000000 + (device_index + 1);
+                                        btnDevice.Text = bldevices.ElementAt(device_index).Name;
+
+                                        btnDevice.SetTextSize(Android.Util.ComplexUnitType.Pt, 8f);
+                                        btnDevice.SetTextColor(Android.Graphics.Color.Black);
+                                        btnDevice.Enabled = true;
+                                        radConnectedPrinters.AddView(btnDevice);
+
+
+                                        // The first device that answers starts checked, so print
+                                        // always has a printer.
+                                        if (radConnectedPrinters.CheckedRadioButtonId == -1)
+                                        {
+                                            btnDevice.Checked = true;
+                                        }
+                                    });
+                                }
+                                // Closed after every probe, connected or not; the list keeps device
+                                // names, not open sockets.
+                                socket.Close();
+                                socket.Dispose();
+                                //don't forget to disconnect the socket since we're just testing connections here
                             }
-                            // Closed after every probe, connected or not; the list keeps device
-                            // names, not open sockets.
-                            socket.Close();
-                            socket.Dispose();
-                            //don't forget to disconnect the socket since we're just testing connections here
+                            // blnPrinterFound only ever turns true, so after the loop this tells
+                            // whether any device answered.
+                            blnLoadPrinter = blnPrinterFound;
                         }
-                        // blnPrinterFound only ever turns true, so after the loop this tells
-                        // whether any device answered.
-                        blnLoadPrinter = blnPrinterFound;
                     }
+                    else
+                    {
+                        blnLoadPrinter = false;
+                    } // no devices found
                 }
                 else
                 {
                     blnLoadPrinter = false;
-                } // no devices found
-            }
-            else
-            {
-                blnLoadPrinter = false;
-            } //BluetoothAdapter is not supported anywhere
+                } //BluetoothAdapter is not supported anywhere
 
-            if (blnLoadPrinter == false)
-            {
-                RadioButton btnPrinter = new RadioButton(this);
-                btnPrinter.Id = 1000001;
-                btnPrinter.Text = "Printers are not connected!";
-                btnPrinter.SetTextSize(Android.Util.ComplexUnitType.Pt, 8f);
-                btnPrinter.SetTextColor(Android.Graphics.Color.Red);
-                btnPrinter.Enabled = false;
-                radConnectedPrinters.AddView(btnPrinter);
+                RunOnUiThread(() =>
+                {
+                    if (blnLoadPrinter == false)
+                    {
+                        RadioButton btnPrinter = new RadioButton(this);
+                        btnPrinter.Id = 1000001;
+                        btnPrinter.Text = "Printers are not connected!";
+                        btnPrinter.SetTextSize(Android.Util.ComplexUnitType.Pt, 8f);
+                        btnPrinter.SetTextColor(Android.Graphics.Color.Red);
+                        btnPrinter.Enabled = false;
+                        radConnectedPrinters.AddView(btnPrinter);
 
-                Button cmdPrintToPrinter = FindViewById<Button>(Resource.Id.btnPrintToBluetoothPrinter);
-                cmdPrintToPrinter.Enabled = false;
-            }
-            else
-            {
-                Button cmdPrintToPrinter = FindViewById<Button>(Resource.Id.btnPrintToBluetoothPrinter);
-                cmdPrintToPrinter.Enabled = true;
-            }
-
+                        Button cmdPrintToPrinter = FindViewById<Button>(Resource.Id.btnPrintToBluetoothPrinter);
+                        cmdPrintToPrinter.Enabled = false;
+                    }
+                    else
+                    {
+                        Button cmdPrintToPrinter = FindViewById<Button>(Resource.Id.btnPrintToBluetoothPrinter);
+                        cmdPrintToPrinter.Enabled = true;
+                    }
+                    FindViewById<Button>(Resource.Id.btnRefreshBluetoothPrinter).Enabled = true;
+                });
+            });
         }
 
         private void Goto_SaleActivity()
