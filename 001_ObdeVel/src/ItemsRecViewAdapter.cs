@@ -261,6 +261,8 @@ namespace ObdeVel
             txt_barcode = ItemView.FindViewById<TextView>(Resource.Id.txt_barcode);
             txt_subgroup = ItemView.FindViewById<TextView>(Resource.Id.txt_subgroup);
             txt_price = itemView.FindViewById<TextView>(Resource.Id.txt_price);
+
+            itemView.Click += (sender, e) => listener(base.Position);
         }
     }
 }
