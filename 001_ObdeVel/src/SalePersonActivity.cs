@@ -27,7 +27,7 @@ namespace ObdeVel
             this.SetContentView(Resource.Layout.SalePersons);
 
             // This is set before the adapter is built so that the static context refers to this
-            // activity. A later instance overwrites it.
+            // activity. A later instance overwrites it, and OnDestroy clears it.
             SalePersonRecViewAdapter.MyParentContext = this;
 
             RecyclerView mRecyclerView = FindViewById<RecyclerView>(Resource.Id.recyclerView_SalePerson);
@@ -61,6 +61,13 @@ namespace ObdeVel
             Button btnRemove = FindViewById<Button>(Resource.Id.cmdRemoveSalePerson);
             btnRemove.Click += CmdRemoveSalePerson_Click;
         }//<--OnCreate
+
+        protected override void OnDestroy()
+        {
+            // The static context would otherwise keep this finished screen.
+            SalePersonRecViewAdapter.MyParentContext = null;
+            base.OnDestroy();
+        }
 
         private void CmdRemoveSalePerson_Click(object sender, EventArgs e)
         {
