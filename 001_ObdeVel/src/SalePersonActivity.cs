@@ -138,31 +138,38 @@ namespace ObdeVel
             List<SalePerson> aSalePerson = new List<SalePerson>();
 
             // A non-empty cache is used as it stands and the server is not called. An empty cache
-            // always causes a blocking request on the calling thread, and nothing here writes the
-            // result back to the cache.
+            // causes a request, which blocks, so it runs off the UI thread and the rows are bound on
+            // the parent screen when it answers; nothing here writes the result back to the cache.
             if (Public_Variables.public_salepersons.Count > 0)
             {
                 aSalePerson = Public_Variables.public_salepersons;
             }
             else
             {
-                var url = "http://" + Public_Variables.public_server_name + ":7100/api/saleperson";
-                HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(new System.Uri(url));
-                request.ContentType = "application/json";
-                request.Method = "GET";
-
-                using (WebResponse response = request.GetResponse())
+                var parent = (Activity)MyParentContext;
+                System.Threading.ThreadPool.QueueUserWorkItem(o =>
                 {
-                    using (Stream stream = response.GetResponseStream())
+                    var url = "http://" + Public_Variables.public_server_name + ":7100/api/saleperson";
+                    HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(new System.Uri(url));
+                    request.ContentType = "application/json";
+                    request.Method = "GET";
+
+                    using (WebResponse response = request.GetResponse())
                     {
-                        JsonValue jsonDoc = JsonValue.Load(stream);
-                        // Any network or parse exception is not caught here, so it propagates out
-                        // of the constructor and out of OnCreate.
-                        aSalePerson = JsonConvert.DeserializeObject<List<SalePerson>>(jsonDoc.ToString().Trim());
-
+                        using (Stream stream = response.GetResponseStream())
+                        {
+                            JsonValue jsonDoc = JsonValue.Load(stream);
+                            // Any network or parse exception is not caught here, so it ends the app,
+                            // as it did from OnCreate.
+                            var answered = JsonConvert.DeserializeObject<List<SalePerson>>(jsonDoc.ToString().Trim());
+                            parent.RunOnUiThread(() =>
+                            {
+                                SalePerson_List = answered;
+                                NotifyDataSetChanged();
+                            });
+                        }
                     }
-                }
-
+                });
             }
             return aSalePerson;
         }

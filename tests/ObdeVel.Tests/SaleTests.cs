@@ -95,6 +95,11 @@ namespace ObdeVel.Tests
             Assert.Equal("Nora Kim", Text("txtSelected_SalePerson"));
             Run("tap cmdRemoveSalePerson", "tap cmdOk_in_SalePerson");
             Assert.Equal("None", Text("txtSalePerson_in_sale"));
+
+            // With no sale persons kept from the login, the picker asks the server for them.
+            Public_Variables.public_salepersons = new System.Collections.Generic.List<EBS_Standard_Library.SalePerson>();
+            Run("tap SalePerson_Layout_in_Sale");
+            Assert.Contains("S02 | Nora Kim", Rows("recyclerView_SalePerson")[1]);
         }
 
         [Fact]
